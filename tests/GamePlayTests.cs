@@ -74,7 +74,7 @@ public class GamePlayTests : Play
         Assert.False(rigidbody.isKinematic);
         Near(push * 300000, rigidbody.velocity);
         Near(push * 300000, rigidbody.angularVelocity);
-        Assert.False(body.GetComponentInChildren<Transform>().Cast<Transform>().Single().GetComponent<Rigidbody>().isKinematic);
+        Assert.False(body.transform.Cast<Transform>().Single().GetComponent<Rigidbody>().isKinematic);
         Assert.False(body.GetComponent<disturbedTafic>().firstAttack);
         AudioSource audio = body.GetComponent<AudioSource>();
         Assert.Equal(1, audio.oneShots);

@@ -66,7 +66,6 @@ public static class Levels
             GameObject fire = PlayerLoop.Prefab(new GameObject("Fire"));
             PublicManagement traffic = new GameObject("PublicManagement").AddComponent<PublicManagement>();
             traffic.pm = path;
-            // PublicManagement never frees a start point: one start point a car for each load of GamePlay in a run.
             traffic.range = path.waypoints.Length;
             traffic.cars = new[] { Car("Car", fire, false), Car("Van", fire, true) };
 
@@ -87,13 +86,12 @@ public static class Levels
         return o;
     }
 
-    // A car prefab: the root moves on the path; under it the body that hands hit, and a loose part.
+    // A car prefab: the root moves on the path; under it the body that hands hit, with the Rigidbody, and a loose part.
     static GameObject Car(string name, GameObject fire, bool mental)
     {
         GameObject car = Make(name, null);
         car.AddComponent<splineMove>();
         car.AddComponent<BoxCollider>();
-        car.AddComponent<Rigidbody>().isKinematic = true;
         GameObject body = Make(name + "Body", car.transform, "Car");
         body.AddComponent<BoxCollider>();
         body.AddComponent<Rigidbody>().isKinematic = true;

@@ -68,7 +68,7 @@ GameObject carBody = GameObject.Find("CarBody");
 Collide(hand, carBody);
 Debug.Log("Grabbed, car under the hand: " + (carBody.transform.parent.parent == hand.transform));
 PlayerLoop.Run(0.5f);
-Debug.Log("Thrown: car velocity " + carBody.transform.parent.GetComponent<Rigidbody>().velocity);
+Debug.Log("Thrown: car velocity " + carBody.GetComponent<Rigidbody>().velocity);
 carBody.SendMessage("OnTriggerEnter", hand.GetComponent<Collider>());
 Debug.Log("Fires on the car: " + carBody.transform.Cast<Transform>().Count(t => t.name == "Fire(Clone)"));
 GameObject.Find("Player").transform.position = walker.transform.position + new Vector3(2, 0, 0);

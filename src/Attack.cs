@@ -190,7 +190,7 @@ public class Attack : MonoBehaviour
         Collidingobj.GetComponentInChildren<BoxCollider>().isTrigger = false;
         Collidingobj.GetComponentInChildren<Rigidbody>().isKinematic = false;
         Collidingobj.GetComponentInChildren<Rigidbody>().AddForce(force * 6 * 3 * 100000);
-        Collidingobj.GetComponent<Rigidbody>().AddTorque(force * 3 * 3 * 100000);
+        Collidingobj.GetComponentInChildren<Rigidbody>().AddTorque(force * 3 * 3 * 100000);
 
     }
 }

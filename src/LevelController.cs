@@ -166,7 +166,7 @@ public class LevelController : MonoBehaviour {
             Level9.interactable = true;
             Level10.interactable = true;
         }
-        if (PlayerPrefs.GetInt("CurrentLevel") == 10)
+        if (PlayerPrefs.GetInt("CurrentLevel") >= 10)
         {
             Level2.interactable = true;
             Level3.interactable = true;

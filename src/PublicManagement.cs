@@ -11,8 +11,8 @@ public class PublicManagement : MonoBehaviour {
     static List<int> numbers = new List<int>();
 
     /// <summary>
-    /// range must exceed every number drawn while the static list lives; taken values are never
-    /// released.
+    /// range must exceed the number of cars in the level; taken values are released when the level is
+    /// destroyed.
     /// </summary>
     int UniqueRandomNumberGenerator()
     {
@@ -43,6 +43,10 @@ public class PublicManagement : MonoBehaviour {
             c.GetComponent<splineMove>().ChangeSpeed((LevelController.levelLoaded+1));
         }
 	}
+    void OnDestroy()
+    {
+        numbers.Clear();
+    }
     void Start() { 
     
     }

@@ -96,6 +96,7 @@ namespace UnityEngine
             base.DestroyNow();
             PlayerLoop.objects.Remove(this);
             transform.parent?.children.Remove(transform);
+            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().Where(b => b.awoken)) PlayerLoop.Call(behaviour, "OnDestroy");
             foreach (Component component in components) component.destroyed = true;
             foreach (Transform child in transform.children.ToList()) child.gameObject.DestroyNow();
         }

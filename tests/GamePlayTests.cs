@@ -130,8 +130,8 @@ public class GamePlayTests : Play
         PlayerLoop.Run(0.5f);
         Assert.Null(car.transform.parent);
         Assert.False(car.GetComponent<BoxCollider>().isTrigger);
-        Near(push * 1800000, car.GetComponent<Rigidbody>().velocity);
-        Near(push * 900000, car.GetComponent<Rigidbody>().angularVelocity);
+        Near(push * 1800000, body.GetComponent<Rigidbody>().velocity);
+        Near(push * 900000, body.GetComponent<Rigidbody>().angularVelocity);
     }
 
     [Fact]
@@ -200,7 +200,9 @@ public class GamePlayTests : Play
     [Fact]
     public void EachCarStartsAtItsOwnWaypointAndMovesAlongThePath()
     {
-        Enter(0);
+        // More loads than the path has waypoints for two cars each.
+        for (int load = 0; load <= 30; load++)
+            Enter(0);
         splineMove[] movers = { car.GetComponent<splineMove>(), GameObject.Find("Van(Clone)").GetComponent<splineMove>() };
         Assert.NotEqual(movers[0].startPoint, movers[1].startPoint);
         Transform[] waypoints = GameObject.Find("Path").GetComponent<PathManager>().waypoints;

@@ -77,6 +77,7 @@ public class SelectionTests : Play
     [InlineData(3, 4)]
     [InlineData(0, 1)]
     [InlineData(10, 10)]
+    [InlineData(11, 10)]
     public void LevelSelectionOpensTheButtonsUpToTheCurrentLevel(int currentLevel, int lastOpen)
     {
         PlayerPrefs.SetInt("CurrentLevel", currentLevel);

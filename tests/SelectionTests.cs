@@ -49,17 +49,21 @@ public class SelectionTests : Play
         Assert.False(selection.rightBtn.activeSelf);
     }
 
-    [Fact]
-    public void BackAndEscapeLeaveCharacterSelectionForTheMenu()
+    // Back, then Escape, each from a new load of `level`, open `previous`.
+    static void BackAndEscapeOpen(int level, System.Action back, int previous)
     {
-        Open(1);
-        Find<PlayerSelection>("PlayerSelection").Back();
-        Assert.Equal(0, Application.loadedLevel);
-        Open(1);
+        Open(level);
+        back();
+        Assert.Equal(previous, Application.loadedLevel);
+        Open(level);
         PlayerLoop.Press(KeyCode.Escape);
         PlayerLoop.Run(0.02f);
-        Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(previous, Application.loadedLevel);
     }
+
+    [Fact]
+    public void BackAndEscapeLeaveCharacterSelectionForTheMenu() =>
+        BackAndEscapeOpen(1, () => Find<PlayerSelection>("PlayerSelection").Back(), 0);
 
     [Fact]
     public void AWatchedVideoUnlocksTheCharacter()
@@ -90,13 +94,7 @@ public class SelectionTests : Play
     [Fact]
     public void BackAndEscapeLeaveLevelSelectionWithoutTheBanner()
     {
-        Open(2);
-        Find<LevelController>("LevelController").Back();
-        Assert.Equal(1, Application.loadedLevel);
-        Open(2);
-        PlayerLoop.Press(KeyCode.Escape);
-        PlayerLoop.Run(0.02f);
-        Assert.Equal(1, Application.loadedLevel);
+        BackAndEscapeOpen(2, () => Find<LevelController>("LevelController").Back(), 1);
         Assert.DoesNotContain("banner", Showing);
     }
 

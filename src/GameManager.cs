@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour {
         righthand = _3hand;
     }
     player = GameObject.FindGameObjectWithTag("Player");
-    m_Animator = m_Animator = player.GetComponent<Animator>();
+    m_Animator = player.GetComponent<Animator>();
 	}
     /// <summary>
     /// Clearing Attack here lets the next click set it again and restart the attack.

@@ -7,7 +7,7 @@ public class Engine : MonoBehaviour {
         if(c.tag=="hand")
         {
             // Every hand contact adds another fire effect that follows this object.
-            GameObject parEfect = Instantiate(fire, transform.position, transform.rotation) as GameObject;
+            GameObject parEfect = Instantiate(fire, transform.position, transform.rotation);
             parEfect.transform.parent = transform;
         }
     }

@@ -33,14 +33,14 @@ public class PublicManagement : MonoBehaviour {
         {
             int randomNumber = UniqueRandomNumberGenerator();
 
-            GameObject c =  Instantiate(cars[i]) as GameObject;
+            GameObject c = Instantiate(cars[i]);
             c.GetComponent<splineMove>().SetPath(pm);
             // Each car starts at a different waypoint index.
             c.GetComponent<splineMove>().startPoint = randomNumber;
             c.GetComponent<splineMove>().loopType = splineMove.LoopType.pingPong;
             c.GetComponent<splineMove>().lockRotation = DG.Tweening.AxisConstraint.Z;
             // Car speed is level + 1, the same as pedestrian walk speed.
-            c.GetComponent<splineMove>().ChangeSpeed((LevelController.levelLoaded+1));
+            c.GetComponent<splineMove>().ChangeSpeed(LevelController.levelLoaded+1);
         }
 	}
     void OnDestroy()

@@ -7,8 +7,8 @@ public class Engine : MonoBehaviour {
         if(c.tag=="hand")
         {
             // Every hand contact adds another fire effect that follows this object.
-            GameObject parEfect = Instantiate(fire, transform.position, transform.rotation);
-            parEfect.transform.parent = transform;
+            GameObject fireEffect = Instantiate(fire, transform.position, transform.rotation);
+            fireEffect.transform.parent = transform;
         }
     }
 }

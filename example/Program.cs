@@ -1,5 +1,6 @@
-// The start: plays Unity's part. It loads level 0 and walks each job once as a user would, letting
-// frames run between steps; the output is the scripts' own prints and the stand-ins' lines.
+// The start: plays Unity's part. It loads level 0 and goes through each screen and action once as a
+// user would, letting frames run between steps; the output is the scripts' own prints and the
+// stand-ins' lines.
 using System.Linq;
 using UnityEngine;
 using static Levels;
